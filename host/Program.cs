@@ -148,7 +148,8 @@ public static class Host
         Console.WriteLine("sounds:" + sounds);
     }
 
-    static GameObject Shown<T>(string name, bool active = true, string tag = "Untagged") where T : Component, new()
+    /// <summary>A new object of the scene being built, carrying a T.</summary>
+    static GameObject Place<T>(string name, bool active = true, string tag = "Untagged") where T : Component, new()
     {
         GameObject obj = new GameObject(name) { tag = tag };
         obj.AddComponent<T>();
@@ -158,17 +159,17 @@ public static class Host
 
     static void BuildMenu()
     {
-        MenuScript menu = Shown<AudioSource>("Menu").AddComponent<MenuScript>();
+        MenuScript menu = Place<AudioSource>("Menu").AddComponent<MenuScript>();
         new GameObject("MenuObjects");
         new GameObject("Plane001");
-        menu.Play = Shown<Image>("Play");
-        menu.MusicButt = Shown<Image>("MusicButton");
-        menu.SoundButt = Shown<Image>("SoundButton");
-        menu.SettingsPopup = Shown<Animation>("SettingsPopup", false);
+        menu.Play = Place<Image>("Play");
+        menu.MusicButt = Place<Image>("MusicButton");
+        menu.SoundButt = Place<Image>("SoundButton");
+        menu.SettingsPopup = Place<Animation>("SettingsPopup", false);
         menu.SettingsPopup.AddComponent<Image>();
-        menu.LoadingSceneObj = Shown<Image>("LoadingScreen", false);
+        menu.LoadingSceneObj = Place<Image>("LoadingScreen", false);
         menu.slider = menu.LoadingSceneObj.AddComponent<Slider>();
-        menu.Title2Sound = Shown<AudioSource>("Title2Sound");
+        menu.Title2Sound = Place<AudioSource>("Title2Sound");
         menu.SoundOn = new Sprite { name = "SoundOn" };
         menu.SoundOff = new Sprite { name = "SoundOff" };
         menu.MusicOn = new Sprite { name = "MusicOn" };
@@ -177,17 +178,17 @@ public static class Host
 
     static void BuildGame()
     {
-        Shown<AudioSource>("SoundTrack");
-        Shown<AudioSource>("TileManager");
+        Place<AudioSource>("SoundTrack");
+        Place<AudioSource>("TileManager");
         new GameObject("Canvas") { tag = "Canavas" };
-        Shown<AudioSource>("Main Camera", true, "MainCamera").AddComponent<CameraController>();
-        GameObject rider = Shown<CharacterController>("Rider", true, "Player");
+        Place<AudioSource>("Main Camera", true, "MainCamera").AddComponent<CameraController>();
+        GameObject rider = Place<CharacterController>("Rider", true, "Player");
         rider.AddComponent<Animator>();
         rider.AddComponent<Animation>();
         rider.AddComponent<AudioSource>();
         if (Rider == "PlayerMovement")
         {
-            rider.AddComponent<PlayerMovement>().text = Shown<Text>("Grounded").GetComponent<Text>();
+            rider.AddComponent<PlayerMovement>().text = Place<Text>("Grounded").GetComponent<Text>();
             return;
         }
         if (Rider == "PlayerMove")
@@ -200,16 +201,16 @@ public static class Host
         move.ScoreMSG = score.ScoreMSG = new GameObject("ScoreMSG", false);
         move.ScoreMSG.AddComponent<Text>();
         move.SnowParticleSys = new GameObject("SnowSpray");
-        move.SpeedText = Shown<Text>("Speed").GetComponent<Text>();
-        score.JustScore = Shown<Text>("JustScore").GetComponent<Text>();
-        score.CoinsText = Shown<Text>("Coins").GetComponent<Text>();
-        Shown<Image>("Pause");
-        score.SettingsPopup = Shown<Image>("PausePopup", false);
-        Shown<Text>("FailedUs", true, "RestartMenu");
-        Shown<Text>("High Score", true, "RestartMenu");
-        score.CoinContinue = Shown<Image>("CoinContinue", true, "RestartMenu");
-        score.AdContinue = Shown<Image>("AdContinue", true, "RestartMenu");
-        Shown<Image>("Restart", true, "RestartMenu");
-        Shown<Image>("MainMenu", true, "RestartMenu");
+        move.SpeedText = Place<Text>("Speed").GetComponent<Text>();
+        score.JustScore = Place<Text>("JustScore").GetComponent<Text>();
+        score.CoinsText = Place<Text>("Coins").GetComponent<Text>();
+        Place<Image>("Pause");
+        score.SettingsPopup = Place<Image>("PausePopup", false);
+        Place<Text>("FailedUs", true, "RestartMenu");
+        Place<Text>("High Score", true, "RestartMenu");
+        score.CoinContinue = Place<Image>("CoinContinue", true, "RestartMenu");
+        score.AdContinue = Place<Image>("AdContinue", true, "RestartMenu");
+        Place<Image>("Restart", true, "RestartMenu");
+        Place<Image>("MainMenu", true, "RestartMenu");
     }
 }

@@ -178,7 +178,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType(typeof(MonoBehaviour)))
             {
-                if (behaviour.enabled && behaviour.gameObject.activeSelf && GameObject.scene.Contains(behaviour.gameObject))
+                if (behaviour.enabled && behaviour.gameObject.activeSelf)
                 {
                     message(behaviour);
                 }
