@@ -63,6 +63,7 @@ public class JustMovement : MonoBehaviour
         HidePausedMenu();
         Scontrol = GetComponent<ScoreConCopy>();
         controller = GetComponent<CharacterController>();
+        dragDistance = Screen.height * 20 / 100;
         // On the first run the best score is seeded at 175, so a first crash only beats the record
         // above that.
         if (!PlayerPrefs.HasKey("PlayedBefore"))

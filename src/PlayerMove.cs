@@ -25,6 +25,7 @@ public class PlayerMove : MonoBehaviour
 	{
 
 		controller = GetComponent<CharacterController>();
+		dragDistance = Screen.height * 20 / 100;
 	}
 
 	// Update is called once per frame

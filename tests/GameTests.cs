@@ -101,7 +101,7 @@ public class GameTests
 
         Run("hit SuperJump", "touch Began 100 100", "touch Ended 100 600");
         Assert.Equal("COOL!!!", Shown<Text>("ScoreMSG(Clone)").text);
-        Run("run 200", "hit Ground", "touch Began 100 100", "touch Ended 100 100", "run 2");
+        Run("run 200", "hit Ground", "touch Began 100 100", "touch Ended 104 103", "run 2");
         Assert.InRange(Rider.transform.position.y, 0.01f, 0.05f);
     }
 

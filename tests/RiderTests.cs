@@ -51,7 +51,7 @@ public class RiderTests
         Animation tricks = Rider.GetComponent<Animation>();
         Run("hit Ground", "touch Began 0 0", "touch Ended 0 900");
         Assert.Null(tricks.clip);
-        Run("touch Began 0 0", "touch Ended 0 0", "run 5");
+        Run("touch Began 0 0", "touch Ended 3 4", "run 5");
         Assert.True(Rider.transform.position.y > 0.5f);
         Run("touch Began 0 0", "touch Ended 0 900");
         Assert.Equal("PlayerJump", tricks.clip);
