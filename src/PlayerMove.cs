@@ -32,7 +32,9 @@ public class PlayerMove : MonoBehaviour
 	void Update()
 	{
 		moveVector = Vector3.zero;
-		// No ground reset happens, so downward velocity keeps growing until a tap sets it to 8.
+		// On the ground the fall restarts each frame, so it never builds up before an edge.
+		if (controller.isGrounded)
+			VerticalVelocity = 0;
 		VerticalVelocity -= gravity * Time.deltaTime;
 		
 		// Tilt is applied as a direct translation every frame, so it scales with frame rate rather
