@@ -179,7 +179,7 @@ public class JustMovement : MonoBehaviour
          if (Input.GetKey(KeyCode.A) || Input.acceleration.x < -.1f)
          {
              SnowParticleSys.SetActive(true);
-             SnowParticleSys.transform.rotation = Quaternion.Euler(transform.rotation.x, 97, -10);
+             SnowParticleSys.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, 97, -10);
              // Lerp by 4 * deltaTime eases toward the lean pose each frame instead of snapping.
              transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(16, -30, 10), 4 * Time.deltaTime);
              Lturn = true;
@@ -188,7 +188,7 @@ public class JustMovement : MonoBehaviour
          else if (Input.GetKey(KeyCode.D) || Input.acceleration.x > .1f)
          {
             SnowParticleSys.SetActive(true);
-            SnowParticleSys.transform.rotation = Quaternion.Euler(transform.rotation.x, -97, 10);
+            SnowParticleSys.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, -97, 10);
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(16, 30, -10), 4 * Time.deltaTime);
             Lturn = false;
             Rturn = true;
