@@ -74,13 +74,13 @@ public class ScoreConCopy : MonoBehaviour
 
         // The bonus is the streak length squared: the 1st, 2nd and 3rd in a row give +1, +4 and
         // +9.
-        int Score = StreakOf * StreakOf;
+        int Bonus = StreakOf * StreakOf;
 
-        GameObject Score1 = Instantiate(ScoreMSG, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
-        Score1.transform.parent = GameObject.FindGameObjectWithTag("Canavas").transform;
-        Score1.GetComponent<Text>().text = "+" + Score;
-        PlayerScore += Score;
-        Destroy(Score1, 3f);
+        GameObject BonusMsg = Instantiate(ScoreMSG, transform.position, Quaternion.identity);
+        BonusMsg.transform.parent = GameObject.FindGameObjectWithTag("Canavas").transform;
+        BonusMsg.GetComponent<Text>().text = "+" + Bonus;
+        PlayerScore += Bonus;
+        Destroy(BonusMsg, 3f);
     }
 
     public void PauseButton()
