@@ -202,7 +202,7 @@ public class JustMovement : MonoBehaviour
     }
     void JumpExcitementMsg()
     {
-        GameObject obj = Instantiate(ScoreMSG, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        GameObject obj = Instantiate(ScoreMSG, transform.position, Quaternion.identity);
         obj.transform.parent = GameObject.FindGameObjectWithTag("Canavas").transform;
         #region text_options
         // Speeds from 20 to 23 and 32 or more fall through to the last message.
@@ -313,12 +313,12 @@ public class JustMovement : MonoBehaviour
         }
         // The final score is read back from the on-screen text, so that text must hold only an
         // integer or Convert throws.
-        int temp = System.Convert.ToInt32(GameObject.Find("JustScore").GetComponent<Text>().text);
-        if (temp > PlayerPrefs.GetInt("HighestScore"))
+        int finalScore = System.Convert.ToInt32(GameObject.Find("JustScore").GetComponent<Text>().text);
+        if (finalScore > PlayerPrefs.GetInt("HighestScore"))
         {
-            PlayerPrefs.SetInt("HighestScore", temp);
+            PlayerPrefs.SetInt("HighestScore", finalScore);
         }
-        GameObject.Find("FailedUs").GetComponent<Text>().text = "Your Score " + temp ;
+        GameObject.Find("FailedUs").GetComponent<Text>().text = "Your Score " + finalScore ;
         GameObject.Find("High Score").GetComponent<Text>().text = "HIGH SCORE  " + PlayerPrefs.GetInt("HighestScore");
         GetComponent<ScoreConCopy>().CoinsOrAds();
     }
