@@ -57,10 +57,10 @@ public class PlayerMove : MonoBehaviour
 		moveVector.z = -speed;
 		controller.Move(moveVector * Time.deltaTime);
 	}
-	public void SetSpeed(float Speedy)
+	public void SetSpeed(float baseSpeed)
 	{
 		// Speed is always 5 above the value passed in, e.g. SetSpeed(10) gives 15.
-		speed = 5 + Speedy;
+		speed = 5 + baseSpeed;
 	}
 	void OnControllerColliderHit(ControllerColliderHit hit)
 	{
